@@ -26,7 +26,9 @@ public class Play
     {
         int start = output.GetStringBuilder().Length;
         foreach (string command in commands) host.Run(command);
-        return output.ToString().Substring(start);
+        string printed = output.ToString().Substring(start);
+        Assert.DoesNotContain("Exception in ", printed);
+        return printed;
     }
 
     /// <summary>From the garage into a race on hungaroring, waiting until just after GO.</summary>
