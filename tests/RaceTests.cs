@@ -102,19 +102,17 @@ public class RaceTests
     }
 
     [Fact]
-    public void ThreeFullLapsFinishTheRaceWithTheFinalPlace()
+    public void ThreeFullLapsOfThePlayerFinishTheRaceWithTheFinalPlace()
     {
         Play play = Race();
-        play.Run("move Player 10000", "wait 5", "enter Port0 Player", "enter Port1 Player", "enter Finish Player", "enter CompCar1 Finish");
+        play.Run("move Player 10000", "wait 5", "enter Port0 Player", "enter Port1 Player", "enter Finish Player");
         play.Lap();
         Assert.False(Get<JPort>("Port2").passed);
         play.Lap();
-        play.Run("wait 0.3");
+        play.Run("enter Port0 Player", "enter Port1 Player", "enter Port2 Player", "enter Finish CompCar1", "wait 0.3");
         Assert.Equal(0, Alpha("RaceFinishMenu"));
         Assert.Equal("", Text("PlaceLabel"));
-        play.Run("enter CompCar1 Finish");
-        play.Lap();
-        play.Run("wait 0.3");
+        play.Run("enter Finish Player", "wait 0.3");
         Assert.Equal(1, Alpha("RaceFinishMenu"));
         Assert.Equal("1 st", Text("PlaceLabel"));
     }

@@ -164,7 +164,9 @@ namespace UnityEngine
                     foreach (Component c in go.components.ToArray())
                         if (c is MonoBehaviour b) Wake(b);
             foreach (GameObject go in objects.ToArray())
-                if (go.persistent) go.SendMessage("OnLevelWasLoaded", level);
+                if (go.persistent)
+                    foreach (Component c in go.components.ToArray())
+                        if (c is MonoBehaviour b) Call(b, "OnLevelWasLoaded", level);
         }
 
         static void Kill(GameObject go)
@@ -208,7 +210,7 @@ namespace UnityEngine
         }
 
         /// <summary>Calls a message by name, private methods included; an exception is logged, as Unity does, and the frame goes on.</summary>
-        internal static void Call(MonoBehaviour b, string method, params object[] args)
+        internal static bool Call(MonoBehaviour b, string method, params object[] args)
         {
             Type type = b.GetType();
             string key = type.FullName + "." + method + "/" + args.Length;
@@ -219,7 +221,7 @@ namespace UnityEngine
                         if (candidate.Name == method && candidate.GetParameters().Length == args.Length) m = candidate;
                 methods[key] = m;
             }
-            if (m == null) return;
+            if (m == null) return false;
             try
             {
                 if (m.Invoke(b, args) is IEnumerator routine) b.StartCoroutine(routine);
@@ -228,6 +230,7 @@ namespace UnityEngine
             {
                 Console.WriteLine("Exception in " + type.Name + "." + method + ": " + e.InnerException);
             }
+            return true;
         }
 
         internal static Object Instantiate(Object original, Vector3 position, Quaternion rotation)

@@ -119,8 +119,10 @@ namespace UnityEngine
         /// <summary>Calls the method on every MonoBehaviour here; an IEnumerator result runs as a coroutine.</summary>
         public void SendMessage(string method, object value = null)
         {
+            bool received = false;
             foreach (Component c in components.ToArray())
-                if (c is MonoBehaviour b) Engine.Call(b, method, value == null ? new object[0] : new[] { value });
+                if (c is MonoBehaviour b) received |= Engine.Call(b, method, value == null ? new object[0] : new[] { value });
+            if (!received) Console.WriteLine("SendMessage " + method + " has no receiver!");
         }
 
         public static GameObject Find(string name)
