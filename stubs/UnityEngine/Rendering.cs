@@ -20,8 +20,11 @@ namespace UnityEngine
         {
             get
             {
-                if (instance == null && sharedMaterial != null) instance = new Material(sharedMaterial) { name = sharedMaterial.name + " (Instance)" };
-                if (instance != null) sharedMaterials = new[] { instance };
+                if (instance == null && sharedMaterial != null)
+                {
+                    instance = new Material(sharedMaterial) { name = sharedMaterial.name + " (Instance)" };
+                    sharedMaterials = new[] { instance };
+                }
                 return instance;
             }
             set { sharedMaterials = new[] { value }; instance = value; }
@@ -65,19 +68,17 @@ namespace UnityEngine
         public int height { get; protected set; }
     }
 
+    /// <summary>Nothing is drawn, so the pixels are not kept.</summary>
     public class Texture2D : Texture
     {
-        Color[] pixels;
-
         public Texture2D(int width, int height)
         {
             this.width = width;
             this.height = height;
             name = "";
-            pixels = new Color[width * height];
         }
 
-        public void SetPixels(Color[] colors) { pixels = (Color[])colors.Clone(); }
+        public void SetPixels(Color[] colors) { }
         public void Apply() { }
     }
 
