@@ -320,6 +320,11 @@ public class GameSettings : MonoBehaviour {
         }
         else
         {
+            // A download under way plays the track chosen meanwhile, as it reads SongNumber once
+            // done, so no second download starts.
+            if (www != null)
+                yield break;
+
             // LoadFromCacheOrDownload needs the cache ready before it is called.
             while (!Caching.ready)
             {
@@ -347,7 +352,11 @@ public class GameSettings : MonoBehaviour {
                 {
                     Debug.Log(www.error);
                     // The download flag stays false, so the next play or track change retries the
-                    // download.
+                    // download; until then the bar hides and the label offers play again.
+                    www = null;
+                    progressBar.alpha = 0;
+                    CurrentSongName();
+                    playPauseLabel.text = ">";
                     yield break;
                 }
 

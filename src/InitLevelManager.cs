@@ -19,7 +19,7 @@ public class InitLevelManager : MonoBehaviour {
         background.Apply();
 
         // Kept alive across the load so OnGUI keeps drawing until OnLevelWasLoaded clears the
-        // flag.
+        // flag and destroys it.
         DontDestroyOnLoad(gameObject);
         Application.LoadLevel(Application.loadedLevel + 1);
     }
@@ -27,6 +27,8 @@ public class InitLevelManager : MonoBehaviour {
     void OnLevelWasLoaded ( int level )
     {
         loading = false;
+        Destroy(background);
+        Destroy(gameObject);
     }
 
     void OnGUI ()

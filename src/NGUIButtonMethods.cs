@@ -347,13 +347,16 @@ if (bundle_Level_Downloaded) {
 
 	/// <summary>
 	/// Each yield return StartCoroutine waits for that step to finish: the general bundle, then the
-	/// level's shared bundle. The level step itself is started without waiting.
+	/// level's shared bundle; a failed download ends the chain. The level step itself is started
+	/// without waiting.
 	/// </summary>
 	IEnumerator DownloadSharedAndLevelAB () {
 		
 		yield return StartCoroutine (LoadOrDownload_General_SharedBundle ());
+		if (!general_shared_bundle_Downloaded) yield break;
 		
 		yield return StartCoroutine (LoadOrDownload_Level_SharedBundle (sharedBundle));
+		if (!shared_bundle_Downloaded) yield break;
 
 		StartCoroutine (LoadOrDownloadLevel (level));
 		

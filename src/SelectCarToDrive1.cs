@@ -78,7 +78,7 @@ public class SelectCarToDrive1 : MonoBehaviour {
 		MaxCar = LookObjects.Length - 1;
 		currentCamMaxPos = MaxCar * 10;
 
-		StartCoroutine(ManageCarColorScripts());
+		StartCoroutine("ManageCarColorScripts");
 		
 		if (rigidbody) {
 			rigidbody.freezeRotation=true;
@@ -98,6 +98,7 @@ public class SelectCarToDrive1 : MonoBehaviour {
 		yield return new WaitForSeconds(0.5f);		
 
 		if (selectedCarPref > 6) {
+			StopCoroutine("ManageCarColorScripts");
 			DisableCarColorScripts();
 			ManageGuiScripts();
 			selectCarToDrive2.enabled = true;
@@ -115,7 +116,8 @@ public class SelectCarToDrive1 : MonoBehaviour {
 
 	/// <summary>
 	/// All paint scripts are disabled, then after 0.2 s only the current car's one is enabled
-	/// again. Cars 5 and 6 have none here, so all stay off.
+	/// again. Cars 5 and 6 have none here, so all stay off. It is started by name, so a newer run
+	/// or a hand-over can stop a run that is still waiting.
 	/// </summary>
 	IEnumerator ManageCarColorScripts () {
 		if (CarNum1 == 0) {
@@ -164,6 +166,7 @@ public class SelectCarToDrive1 : MonoBehaviour {
 		
 		// Menus are closed before control passes to SelectCarToDrive2.
 		if (Input.GetKeyUp (KeyCode.UpArrow)) {
+			StopCoroutine("ManageCarColorScripts");
 			DisableCarColorScripts();
 			ManageGuiScripts();
 			selectCarToDrive2.enabled = true;
@@ -211,7 +214,8 @@ public class SelectCarToDrive1 : MonoBehaviour {
 				
 		ManageGuiScripts();
 		
-		StartCoroutine(ManageCarColorScripts());
+		StopCoroutine("ManageCarColorScripts");
+		StartCoroutine("ManageCarColorScripts");
 	}
 	
 	void SmoothLookAtPreviousCar () {
@@ -227,6 +231,7 @@ public class SelectCarToDrive1 : MonoBehaviour {
 		
 		ManageGuiScripts();
 
-		StartCoroutine(ManageCarColorScripts());
+		StopCoroutine("ManageCarColorScripts");
+		StartCoroutine("ManageCarColorScripts");
 	}
 }

@@ -100,7 +100,7 @@ public class SelectCarToDrive2 : MonoBehaviour
 		
 		currentCamMaxPos =  MaxCar* 10;
 	
-		StartCoroutine( ManageCarColorScripts() );
+		StartCoroutine("ManageCarColorScripts");
 		
 		
 		if (rigidbody)
@@ -126,7 +126,7 @@ public class SelectCarToDrive2 : MonoBehaviour
 	/// <summary>
 	/// Only one paint script runs at a time, so the sliders drive just the shown car; the short
 	/// wait lets the old script's OnDisable save and fade out before the new one's OnEnable reads
-	/// the prefs.
+	/// the prefs. It is started by name, so a newer run or a hand-over can stop a run still waiting.
 	/// </summary>
 	IEnumerator ManageCarColorScripts()
 	{
@@ -197,6 +197,7 @@ public class SelectCarToDrive2 : MonoBehaviour
 		{	
 			// Disabling the paint scripts first makes each save its colours before control passes
 			// back.
+			StopCoroutine("ManageCarColorScripts");
 			DisableCarColorScripts();
 			
 			ManageGuiScripts();
@@ -252,7 +253,8 @@ public class SelectCarToDrive2 : MonoBehaviour
 		
 		ManageGuiScripts();
 		
-		StartCoroutine( ManageCarColorScripts() );
+		StopCoroutine("ManageCarColorScripts");
+		StartCoroutine("ManageCarColorScripts");
 	}
 	
 	void SmoothLookAtPreviousCar ()
@@ -273,6 +275,7 @@ public class SelectCarToDrive2 : MonoBehaviour
 		
 		ManageGuiScripts();
 		
-		StartCoroutine( ManageCarColorScripts() );
+		StopCoroutine("ManageCarColorScripts");
+		StartCoroutine("ManageCarColorScripts");
 	}
 }

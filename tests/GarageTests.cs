@@ -14,7 +14,7 @@ public class GarageTests
         Assert.Contains("texture splash", Engine.Drawn);
         play.Run("wait 0.02");
         Assert.DoesNotContain("texture splash", Engine.Drawn);
-        Assert.NotNull(Obj("InitLevelManager"));
+        Assert.DoesNotContain(Engine.Objects, o => o.name == "InitLevelManager");
     }
 
     [Fact]
@@ -43,6 +43,20 @@ public class GarageTests
         play.Run("press down", "wait 0.3");
         Assert.True(On<SelectCarToDrive1>("Camera"));
         Assert.False(On<ChangeCarMat_R18>("R18Body"));
+    }
+
+    [Fact]
+    public void QuickArrowsAndHandOversLeaveOnlyTheShownCarsPaintScriptOn()
+    {
+        Play play = new Play();
+        play.Run("wait 0.3", "press right", "wait 0.05", "press right", "wait 0.5");
+        Assert.False(On<ChangeCarMat_GTBlaze>("GTBlazeBody"));
+        Assert.True(On<ChangeCarMat_Tsunami>("TsunamiBody"));
+
+        play.Run("press right", "press up", "wait 0.05", "press right", "wait 0.05", "press right", "wait 0.5");
+        Assert.False(On<ChangeCarMat_Vice>("ViceBody"));
+        Assert.False(On<CarColorLamb>("LambBody") || On<CarColorCorvette>("CorvetteBody"));
+        Assert.True(On<CarColorBugatti>("BugattiBody"));
     }
 
     [Fact]

@@ -57,6 +57,15 @@ public class MusicTests
     }
 
     [Fact]
+    public void ATrackChosenDuringTheDownloadIsPlayedOnceItEnds()
+    {
+        Play play = Track();
+        string played = play.Run("click GameSettings PlayPauseMusic", "click GameSettings NextSong", "wait 0.1");
+        Assert.Single(played.Split('\n'), line => line.StartsWith("Play "));
+        Assert.Equal("Track2", Music().clip.name);
+    }
+
+    [Fact]
     public void SongNumbersWrapAndMusicLeftOnPlaysAtTheNextStartFromTheKeptBundle()
     {
         Play play = Track();

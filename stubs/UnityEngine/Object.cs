@@ -4,6 +4,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -208,6 +209,21 @@ namespace UnityEngine
             return c;
         }
 
+        /// <summary>Starts the named coroutine method, which StopCoroutine can stop by that name.</summary>
+        public Coroutine StartCoroutine(string methodName)
+        {
+            IEnumerator routine = (IEnumerator)GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(this, null);
+            Coroutine c = StartCoroutine(routine);
+            c.method = methodName;
+            return c;
+        }
+
+        public void StopCoroutine(string methodName)
+        {
+            foreach (Coroutine c in routines) if (c.method == methodName) c.done = true;
+            routines.RemoveAll(c => c.done);
+        }
+
         internal void StopAllCoroutines()
         {
             foreach (Coroutine c in routines) c.done = true;
@@ -238,6 +254,7 @@ namespace UnityEngine
     {
         readonly IEnumerator routine;
         internal bool done;
+        internal string method;
         object wait;
         double resumeAt;
         int stepFrame;
