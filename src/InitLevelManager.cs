@@ -36,8 +36,8 @@ public class InitLevelManager : MonoBehaviour {
         if(!loading)
             return;
 
-        float width = (float)splash.width;
-        float height = (float)splash.height;
+        float width = splash.width;
+        float height = splash.height;
         // Only width is fitted: a 2048-wide splash on a 1024 screen scales by 0.5; height is not
         // clamped.
         if(width > Screen.width)

@@ -28,7 +28,7 @@ public class JSwitchFS : MonoBehaviour {
 
   void OnGUI() {
     // The icon shows the target mode, and the button sits 40 pixels above the bottom edge.
-    if(GUI.Button(new Rect(16, (float)(Screen.height - 40), 34, 24), (Screen.fullScreen ? toWin : toFS), GUIStyle.none) || Input.GetKeyUp(KeyCode.F)) {
+    if(GUI.Button(new Rect(16, Screen.height - 40, 34, 24), (Screen.fullScreen ? toWin : toFS), GUIStyle.none) || Input.GetKeyUp(KeyCode.F)) {
       if(Screen.fullScreen) {
         Screen.SetResolution(winx, winy, false, refresh);
       }
