@@ -30,19 +30,19 @@ public class ChangeCarMat_Rebel : MonoBehaviour
     {
         GUI.skin = this.gameSkin;
         // Window id 1 must not collide with other GUI.Window calls drawn in the same frame.
-        GUI.Window(1, new Rect(10f, 10f, 180f, 50f), new GUI.WindowFunction(this.WindowFunctionColor), "CAR PAINT");
+        GUI.Window(1, new Rect(10f, 10f, 180f, 50f), this.WindowFunctionColor, "CAR PAINT");
     }
 
     private void WindowFunctionColor(int windowID)
     {
         GUI.skin = this.gameSkin;
-        GUILayout.BeginHorizontal(new GUILayoutOption[0]);
-        GUILayout.BeginVertical(new GUILayoutOption[0]);
+        GUILayout.BeginHorizontal();
+        GUILayout.BeginVertical();
         GUILayout.Space(1f);
-        GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+        GUILayout.BeginHorizontal();
         // The index and PlayerPrefs change at once, but the meshes update only after a 0.1 s
         // delay.
-        if (GUILayout.Button("<", new GUILayoutOption[0]))
+        if (GUILayout.Button("<"))
         {
             this.MatNumberRebel--;
             if (this.MatNumberRebel < 0)
@@ -55,7 +55,7 @@ public class ChangeCarMat_Rebel : MonoBehaviour
             this.StartCoroutine(this.Wait());
             PlayerPrefs.SetInt("MatNumberRebel", this.MatNumberRebel);
         }
-        if (GUILayout.Button(">", new GUILayoutOption[0]))
+        if (GUILayout.Button(">"))
         {
             this.MatNumberRebel++;
             if (this.MatNumberRebel > this.MatList.Length - 1)
