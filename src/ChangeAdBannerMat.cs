@@ -18,10 +18,9 @@ public class ChangeAdBannerMat : MonoBehaviour {
 	void Start () {
 
         //-- Change ad banner material randomly
-        int MatListLength = MatList.Length;
         // The int overload excludes the upper bound, so any index is valid; MatList must not be
         // empty.
-        MatNumber = Random.Range(0, MatListLength);
+        MatNumber = Random.Range(0, MatList.Length);
         CurrentMat = MatList[MatNumber];
 
         meshRenderer.material = CurrentMat;

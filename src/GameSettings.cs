@@ -307,9 +307,7 @@ public class GameSettings : MonoBehaviour {
 
             progressBar.alpha = 0;
                                    
-            AudioClip audioClipsClip = request.asset as AudioClip;
-
-            CurrentSong = audioClipsClip;
+            CurrentSong = request.asset as AudioClip;
             musicAudioSource.clip = CurrentSong;
             musicAudioSource.Play();
 
@@ -385,9 +383,7 @@ public class GameSettings : MonoBehaviour {
 
                 progressBar.alpha = 0;
 
-                AudioClip audioClipsClip = request.asset as AudioClip;
-                
-                CurrentSong = audioClipsClip;
+                CurrentSong = request.asset as AudioClip;
                 musicAudioSource.clip = CurrentSong;
                 musicAudioSource.Play();
 

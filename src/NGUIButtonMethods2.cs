@@ -32,8 +32,7 @@ public class NGUIButtonMethods2 : MonoBehaviour {
     {
         // A zero duration hides the menu at once, before the scene reloads.
         TweenAlpha.Begin(raceFinishMenu, 0f, 0);
-        int loadedLevel = Application.loadedLevel;
-        Application.LoadLevel(loadedLevel);   
+        Application.LoadLevel(Application.loadedLevel);   
     }
 
     public void GoToSeldeliaGames()

@@ -21,8 +21,7 @@ public class RaceMode : MonoBehaviour {
         {
             for (int i = 0; i < compCars.Length; i++)
             {
-                GameObject compCar = compCars[i];
-                compCar.SetActive(false);
+                compCars[i].SetActive(false);
             }
 
             positionCounter.text = "-/-";
